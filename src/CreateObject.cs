@@ -156,7 +156,7 @@ public class CreateObject : MonoBehaviour
         {
             worldPos = hit.point;
         }
-        obj = Instantiate(WaterObjects[i], new Vector3(0,0,0), Quaternion.identity);
+        obj = Instantiate(WaterObjects[i], worldPos, Quaternion.identity);
         // Floating objects: placement then follows the Water layer.
         water = true;
     }
@@ -172,7 +172,7 @@ public class CreateObject : MonoBehaviour
         {
             worldPos = hit.point;
         }
-        obj = Instantiate(WaterGroundObjects[i], new Vector3(0, 0, 0), Quaternion.identity);
+        obj = Instantiate(WaterGroundObjects[i], worldPos, Quaternion.identity);
         // Items from WaterGroundObjects sit on Ground, not on the water surface.
         water = false;
     }
