@@ -101,9 +101,25 @@ public class ChangeFlask : MonoBehaviour
 
     public void ChangeCube()
     {
+        //Destroyed all the placed objects into current flask
+        if (currentFlask != Cube)
+        {
+            foreach (Transform obj in objHolder.transform)
+            {
+                Destroy(obj.gameObject);
+            }
+        }
         currentFlask.SetActive(false);
         Cube.SetActive(true);
         currentFlask = Cube;
+        //Swap the correct biome when to flask
+        if (currentBiome != null)
+        {
+            currentBiome.SetActive(false);
+            GameObject tempBiome = currentFlask.transform.Find(currentBiomeName).gameObject;
+            tempBiome.SetActive(true);
+            currentBiome = tempBiome;
+        }
     }
 
     public void ChangeBottle()

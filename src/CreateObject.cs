@@ -141,6 +141,8 @@ public class CreateObject : MonoBehaviour
         {
             worldPos = hit.point;
         }
+        if (obj != null)
+            Destroy(obj);
         obj = Instantiate(GrassObjects[i], worldPos, Quaternion.identity);
         water = false;
     }
@@ -156,6 +158,8 @@ public class CreateObject : MonoBehaviour
         {
             worldPos = hit.point;
         }
+        if (obj != null)
+            Destroy(obj);
         obj = Instantiate(WaterObjects[i], worldPos, Quaternion.identity);
         // Floating objects: placement then follows the Water layer.
         water = true;
@@ -172,6 +176,8 @@ public class CreateObject : MonoBehaviour
         {
             worldPos = hit.point;
         }
+        if (obj != null)
+            Destroy(obj);
         obj = Instantiate(WaterGroundObjects[i], worldPos, Quaternion.identity);
         // Items from WaterGroundObjects sit on Ground, not on the water surface.
         water = false;
@@ -188,6 +194,8 @@ public class CreateObject : MonoBehaviour
         {
             worldPos = hit.point;
         }
+        if (obj != null)
+            Destroy(obj);
         obj = Instantiate(GardenObjects[i], worldPos, Quaternion.identity);
         water = false;
     }

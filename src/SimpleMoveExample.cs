@@ -13,7 +13,7 @@ public class SimpleMoveExample : MonoBehaviour
     public Vector3 BoundingVolume = new Vector3(3f, 1f, 3f);
 
     /// <summary>
-    /// Multiplied by Time.deltaTime as the Slerp fraction; at 10 and 60 fps each frame covers about
+    /// Multiplied by Time.deltaTime as the Lerp fraction; at 10 and 60 fps each frame covers about
     /// a sixth of the remaining way.
     /// </summary>
     public float Speed = 10;
@@ -33,7 +33,7 @@ public class SimpleMoveExample : MonoBehaviour
     void Update()
     {
         //LERP US TO OUR TARGET OVER A SPECIFIC AMOUNT OF TIME
-        this.transform.position = Vector3.Slerp(m_previous, m_target, Time.deltaTime * Speed);
+        this.transform.position = Vector3.Lerp(m_previous, m_target, Time.deltaTime * Speed);
 
         //MAKE SURE WE REMEMBER OUR LAST POSITION
         m_previous = this.transform.position;

@@ -68,7 +68,7 @@ public class JobTests
     }
 
     [Fact]
-    public void ContainerChangeKeepsTheHabitatAndClearsDecorationsButCubeOnlySwaps()
+    public void ContainerChangeKeepsTheHabitatAndClearsDecorations()
     {
         Begin("Grass");
         Type("press SetObjectGrass 0", "click 400 300", "press OpenMenuFlasks", "press ChangeVial");
@@ -76,9 +76,9 @@ public class JobTests
         Assert.Equal("Vial", GameObject.Find("Grass").transform.parent.gameObject.name);
         Assert.Empty(Holder);
         Type("press OpenMenuDecoration", "press SetObjectGrass 0", "click 400 300", "press OpenMenuFlasks", "press ChangeCube");
-        Assert.True(Shown("Cube"));
         Assert.False(Shown("Vial"));
-        Assert.Single(Holder);
+        Assert.Equal("Cube", GameObject.Find("Grass").transform.parent.gameObject.name);
+        Assert.Empty(Holder);
         Type("press ChangePetri");
         Assert.Equal("Petri", GameObject.Find("Grass").transform.parent.gameObject.name);
         Assert.Empty(Holder);
@@ -192,14 +192,13 @@ public class JobTests
     {
         Transform wanderer = GameObject.Find("Wanderer").transform;
         Vector3 start = wanderer.position, last = start;
-        // Slerp eases along an arc round the origin, which may bow up to half a unit past the box.
         float travelled = 0;
         for (int i = 0; i < 1200; i++)
         {
             Type("wait 0.02");
             travelled += Vector3.Distance(last, wanderer.position);
             last = wanderer.position;
-            Assert.True(Math.Abs(last.x - start.x) < 4 && Math.Abs(last.y - start.y) < 2 && Math.Abs(last.z - start.z) < 4, $"{last}");
+            Assert.True(Math.Abs(last.x - start.x) <= 3.001f && Math.Abs(last.y - start.y) <= 1.001f && Math.Abs(last.z - start.z) <= 3.001f, $"{last}");
         }
         Assert.True(travelled > 10);
     }

@@ -30,16 +30,7 @@ namespace UnityEngine
 
         public static float Distance(Vector3 a, Vector3 b) => Vec.Distance(a, b);
 
-        public static Vector3 Slerp(Vector3 a, Vector3 b, float t)
-        {
-            t = Mathf.Clamp(t, 0, 1);
-            float lengthA = ((Vec)a).Length(), lengthB = ((Vec)b).Length();
-            float angle = lengthA * lengthB == 0 ? 0 : MathF.Acos(Math.Clamp(Vec.Dot(a, b) / (lengthA * lengthB), -1, 1));
-            if (MathF.Sin(angle) < 1e-5f)
-                return Vec.Lerp(a, b, t);
-            Vec direction = ((Vec)a / lengthA * MathF.Sin((1 - t) * angle) + (Vec)b / lengthB * MathF.Sin(t * angle)) / MathF.Sin(angle);
-            return direction * (lengthA + (lengthB - lengthA) * t);
-        }
+        public static Vector3 Lerp(Vector3 a, Vector3 b, float t) => Vec.Lerp(a, b, Mathf.Clamp(t, 0, 1));
 
         public override string ToString() => $"({x:F2}, {y:F2}, {z:F2})";
     }
