@@ -23,10 +23,10 @@ public class TakeScreenshot : MonoBehaviour
 
     public void Capture()
     {
-        StartCoroutine(Example());
+        StartCoroutine(CaptureWithoutCanvas());
     }
 
-    IEnumerator Example()
+    IEnumerator CaptureWithoutCanvas()
     {
         // The capture is written at the end of the frame, so the canvas is hidden before it and
         // restored half a second later.
